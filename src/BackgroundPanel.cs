@@ -224,7 +224,6 @@ public class BackgroundPanel : UIBase
             m_videoButton.gameObject.SetActive(true);
             m_videoButton.onClick.Add(new EventDelegate(ShowVideoAd));
         }
-        m_videoButton.onClick.Add(new EventDelegate(ShowVideoAd));
         m_startPanel = transform.Find("StartPanel").gameObject;
         m_tabSelectMask = transform.Find("mask");
         // Tweens are added here at runtime, so the prefab needs no tween components.

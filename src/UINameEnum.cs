@@ -1,0 +1,12 @@
+public enum UINameEnum
+{
+    None,
+    BackgroundPanel,
+    SignPanel,
+    RankingsPanel,
+    SkinPanel,
+    HelpPanel,
+    SettingPanel,
+    CameraMask,
+    LoadingPanel
+}
