@@ -57,7 +57,7 @@ namespace UnityEngine
         public static void Destroy(GameObject obj)
         {
             List<GameObject> tree = obj.Tree();
-            foreach (MonoBehaviour b in tree.SelectMany(g => g.m_components).OfType<MonoBehaviour>().Where(b => b.m_awoken).ToList())
+            foreach (MonoBehaviour b in GameObject.Behaviours(tree).Where(b => b.m_awoken))
             {
                 PlayerLoop.Send(b, "OnDestroy");
             }
@@ -110,7 +110,7 @@ namespace UnityEngine
             m_active = value;
             if (!was && activeInHierarchy)
             {
-                foreach (MonoBehaviour b in Tree().SelectMany(g => g.m_components).OfType<MonoBehaviour>().ToList())
+                foreach (MonoBehaviour b in Behaviours(Tree()))
                 {
                     b.Wake();
                 }
@@ -134,6 +134,12 @@ namespace UnityEngine
         public void SendMessage(string methodName)
         {
             m_components.ToList().ForEach(c => PlayerLoop.Send(c, methodName));
+        }
+
+        // A snapshot, so that the messages sent to them may add or remove components.
+        internal static List<MonoBehaviour> Behaviours(IEnumerable<GameObject> objects)
+        {
+            return objects.SelectMany(g => g.m_components).OfType<MonoBehaviour>().ToList();
         }
 
         internal List<GameObject> Tree()
@@ -243,7 +249,7 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++)
             {
                 Time.time += Time.deltaTime;
-                List<MonoBehaviour> behaviours = GameObject.s_all.SelectMany(g => g.m_components).OfType<MonoBehaviour>().ToList();
+                List<MonoBehaviour> behaviours = GameObject.Behaviours(GameObject.s_all);
                 foreach (MonoBehaviour b in behaviours.Where(b => !b.m_started && b.isActiveAndEnabled))
                 {
                     b.m_started = true;
