@@ -107,6 +107,7 @@ public class BackgroundPanel : UIBase
         yield return new WaitUntil(() => targetFile.isDone);
 
         Texture2D iconTexture = targetFile.texture;
+        targetFile.Dispose();
         UITexture iconImage = button.GetComponent<UITexture>();
         iconImage.mainTexture = iconTexture;
         if (!button.gameObject.activeInHierarchy)
@@ -688,6 +689,7 @@ public class BackgroundPanel : UIBase
     private void OnDestroy()
     {
         EventCenter.RemoveListener(EGameEvent.UIMAIN_TAB_NOSELECT, ResetPosition);
+        EventCenter.RemoveListener(EGameEvent.UIMAIN_GETMONRY, AddMoney);
     }
 
     private void AddMoney()

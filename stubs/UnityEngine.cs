@@ -327,18 +327,20 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
+        private HttpClient m_client = new HttpClient();
         private Task<byte[]> m_load;
 
         public WWW(string url)
         {
-            m_load = url.StartsWith("http") ? new HttpClient().GetByteArrayAsync(url)
+            m_load = url.StartsWith("http") ? m_client.GetByteArrayAsync(url)
                 : Task.FromResult(File.ReadAllBytes(url.StartsWith("file://") ? url.Substring(7) : url));
         }
 
         public bool isDone => m_load.IsCompleted;
         public Texture2D texture => new Texture2D(m_load.Result);
+        public void Dispose() => m_client.Dispose();
     }
 
     public class WaitForSeconds
