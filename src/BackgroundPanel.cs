@@ -132,8 +132,7 @@ public class BackgroundPanel : UIBase
         for (int i = 0; i < 2; i++)
         {
             promoButtons[i] = transform.Find("StartPanel/promoButton_" + i).GetComponent<UIButton>();
-            welvabex.IPromoteAppData data = welvabex.LyGames.fetchPromotAppData((i + 1).ToString());
-            promotes[i] = data as welvabex.PromoteAppData;
+            promotes[i] = welvabex.LyGames.fetchPromotAppData((i + 1).ToString()) as welvabex.PromoteAppData;
 
             if (promotes[i] == null)
             {
